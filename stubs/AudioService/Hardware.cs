@@ -3,9 +3,12 @@
 // else hardware.xml beside TorneMex.dll (copied there from stubs/hardware.xml). The stand-ins of
 // the audio service share the state it loads; what callers change stays in memory.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
+using Microsoft.Win32.SafeHandles;
 
 namespace TorneMex
 {
@@ -38,6 +41,43 @@ namespace TorneMex
                         loadedPath = path;
                     }
                     return root;
+                }
+            }
+        }
+
+        private static readonly List<IntPtr> notifyEvents = new List<IntPtr>();
+
+        /// <summary>
+        /// Registers an event the driver sets whenever its state changes.
+        /// </summary>
+        internal static void AddNotifyEvent(IntPtr hEvent)
+        {
+            lock (notifyEvents)
+                notifyEvents.Add(hEvent);
+        }
+
+        internal static void RemoveNotifyEvent(IntPtr hEvent)
+        {
+            lock (notifyEvents)
+                notifyEvents.Remove(hEvent);
+        }
+
+        /// <summary>
+        /// Sets every registered event, as the driver does after a change.
+        /// </summary>
+        internal static void Changed()
+        {
+            lock (notifyEvents)
+            {
+                foreach (IntPtr hEvent in notifyEvents)
+                {
+                    using (EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.AutoReset))
+                    {
+                        SafeWaitHandle own = waitHandle.SafeWaitHandle;
+                        waitHandle.SafeWaitHandle = new SafeWaitHandle(hEvent, false);
+                        waitHandle.Set();
+                        waitHandle.SafeWaitHandle = own;
+                    }
                 }
             }
         }

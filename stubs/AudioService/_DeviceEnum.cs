@@ -1,6 +1,7 @@
 // Stand-in for the audio service's device list object (IDeviceEnum), which this machine lacks:
 // it answers from the hardware description that Hardware.cs loads. A value is an attribute of the
-// endpoint or port element; SetPortValue changes it in memory.
+// endpoint or port element; the setters change it in memory. SetJackPresence lets a caller plug a
+// jack in or pull it out, as a user would.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -21,6 +22,16 @@ namespace TorneMex
             XAttribute attribute = Hardware.Endpoint(hDevice) == null ? null : Hardware.Endpoint(hDevice).Attribute(valueName);
             valueData = attribute == null ? null : attribute.Value;
             return attribute == null ? Hardware.E_NOTFOUND : Hardware.S_OK;
+        }
+
+        int IDeviceEnum.SetDeviceValue(int hDevice, string valueName, object valueData)
+        {
+            XElement endpoint = Hardware.Endpoint(hDevice);
+            if (endpoint == null)
+                return Hardware.E_NOTFOUND;
+            endpoint.SetAttributeValue(valueName, Convert.ToString(valueData));
+            Hardware.Changed();
+            return Hardware.S_OK;
         }
 
         int IDeviceEnum.GetPortIds(int hDevice, out object portIds)
@@ -44,7 +55,23 @@ namespace TorneMex
             if (port == null)
                 return Hardware.E_NOTFOUND;
             port.SetAttributeValue(valueName, Convert.ToString(valueData));
+            Hardware.Changed();
             return Hardware.S_OK;
+        }
+
+        int IDeviceEnum.GetPortMapLayout(out string layoutXml)
+        {
+            XElement layout = Hardware.Root.Element("portmap");
+            layoutXml = layout == null ? "" : layout.ToString();
+            return layout == null ? Hardware.E_NOTFOUND : Hardware.S_OK;
+        }
+
+        /// <summary>
+        /// Plugs a jack in or pulls it out; the driver then tells its listeners.
+        /// </summary>
+        public static void SetJackPresence(int hDevice, uint portId, bool present)
+        {
+            ((IDeviceEnum)new _DeviceEnum()).SetPortValue(hDevice, portId, "presence", present ? "1" : "0");
         }
     }
 }

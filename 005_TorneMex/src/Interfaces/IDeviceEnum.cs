@@ -20,6 +20,8 @@ namespace TorneMex.Interfaces {
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetDeviceValue(int hDevice, string valueName, out object valueData);
 
+        int SetDeviceValue(int hDevice, string valueName, object valueData);
+
         /// <summary>
         /// The port IDs of one endpoint, as a uint array.
         /// </summary>
@@ -29,5 +31,12 @@ namespace TorneMex.Interfaces {
         int GetPortValue(int hDevice, uint portId, string valueName, out object valueData);
 
         int SetPortValue(int hDevice, uint portId, string valueName, object valueData);
+
+        /// <summary>
+        /// The jack panels and port-map schemas of the machine, as XML: a portmap element with
+        /// panel elements (loc, rows, cols) and schema elements of jack elements (device, port,
+        /// panel, row, col, color), each jack listing its dev choices (name, loc, type, layout).
+        /// </summary>
+        int GetPortMapLayout(out string layoutXml);
     }
 }
