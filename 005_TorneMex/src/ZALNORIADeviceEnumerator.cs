@@ -53,15 +53,23 @@ namespace TorneMex
 
             _SyncContext = SynchronizationContext.Current;
             _MixerCtrl.RegisterEndpointNotificationCallbackEvent(_DriverEvent.SafeWaitHandle.DangerousGetHandle(), ENDPOINT_NOTIFY_ALL);
-            ThreadPool.RegisterWaitForSingleObject(_DriverEvent, OnDriverEvent, null, Timeout.Infinite, false);
+            Thread watcher = new Thread(WatchDriver);
+            watcher.IsBackground = true;
+            watcher.Start();
         }
 
-        private void OnDriverEvent(object state, bool timedOut)
+        /// <summary>
+        /// Waits for the driver's notifications for the life of the process.
+        /// </summary>
+        private void WatchDriver()
         {
-            if (_SyncContext != null)
-                _SyncContext.Post(delegate { OnDriverChange(); }, null);
-            else
-                OnDriverChange();
+            while (_DriverEvent.WaitOne())
+            {
+                if (_SyncContext != null)
+                    _SyncContext.Post(delegate { OnDriverChange(); }, null);
+                else
+                    OnDriverChange();
+            }
         }
 
         /// <summary>
