@@ -37,7 +37,6 @@ namespace TorneMex
         private void OnJackSenseChanged(object sender, EventArgs e)
         {
             byte path = CurrentPath();
-
             if (path == _Path)
                 return;
             _Path = path;
