@@ -69,7 +69,7 @@ namespace TorneMex
             get { return GetValue("name"); }
         }
 
-        public bool IsRenderDevice
+        internal bool IsRenderDevice
         {
             get { return GetValue("flow") == "render"; }
         }
