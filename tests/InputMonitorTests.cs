@@ -51,6 +51,10 @@ namespace RalvoNia.Tests
 
             Assert.True(monitor.IsIMAvailable);
             Assert.True(monitor.IsAutomaticDisableAvailable);
+            // Entry 0 is the default playback device, whose name comes from mmsys.cpl when it is there.
+            Assert.Equal(new[] { "Default Playback Device", "Speakers", "HDMI" }, monitor.PlaybackDevices);
+            monitor.SelectedIndex = 2;
+            Assert.Equal(2, monitor.SelectedIndex);
             Assert.False(monitor.Enable);
             monitor.Enable = true;
             monitor.EnableAutomaticDisable = true;
