@@ -246,7 +246,7 @@ namespace RalvoNia
                     // A return of 0 means the value was read. The same uIconValue variable is
                     // reused later for the all-in-one flag, so the icon is decided before that
                     // read.
-                    iResult = _RawStorageCtrl.GetStorageInteger(ZALNORIA_EStorage_Settings.ESetting_Registry, ZALNORIA_EApp.APP_Max, strEmpty, strZALNORIAAudioCPPVerKey, out uIconValue);
+                    iResult = _RawStorageCtrl.GetStorageInteger(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, strEmpty, strZALNORIAAudioCPPVerKey, out uIconValue);
                 }
                 catch (Exception ex)
                 {
@@ -323,7 +323,7 @@ namespace RalvoNia
 
                 try
                 {
-                    iResult = _RawStorageCtrl.GetStorageInteger(ZALNORIA_EStorage_Settings.ESetting_Registry, ZALNORIA_EApp.APP_Max, strEmpty, strZALNORIAAllInOneModeKey, out uIconValue);
+                    iResult = _RawStorageCtrl.GetStorageInteger(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, strEmpty, strZALNORIAAllInOneModeKey, out uIconValue);
                 }
                 catch (Exception ex)
                 {
@@ -339,7 +339,7 @@ namespace RalvoNia
 
                 try
                 {
-                    iResult = _RawStorageCtrl.GetStorageString(ZALNORIA_EStorage_Settings.ESetting_Registry, ZALNORIA_EApp.APP_Max, strEmpty, strZALNORIAContentPresetNameKey, out strZALNORIAContentPresetName);
+                    iResult = _RawStorageCtrl.GetStorageString(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, strEmpty, strZALNORIAContentPresetNameKey, out strZALNORIAContentPresetName);
                 }
                 catch (Exception ex)
                 {
