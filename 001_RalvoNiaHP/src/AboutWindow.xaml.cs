@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using PRIVEVEX.Manager;
 using System.Diagnostics;
 using System.IO;
 using PRIVEVEX.Properties;

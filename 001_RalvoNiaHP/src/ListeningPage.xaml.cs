@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using PRIVEVEX.Manager;
 using PRIVEVEX.Properties;
 using TorneMex;
 

@@ -91,8 +91,8 @@ namespace RalvoNia.HP
             int eVisible = 1;
 
             _StorageCtrl.GetStorageInteger(
-                ZALNORIA_EStorage_Settings.eSSAdvNFC
-                , ZALNORIA_EApp.eAPP_HPHAL
+                ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                , ZALNORIA_EApp.ZALNORIA_eApp_UI
                 , group
                 , key
                 , out value);
@@ -126,8 +126,8 @@ namespace RalvoNia.HP
             // value is reused. From here on it holds Config_Solvimex and then Config_DTSLogoType.
             value = 0;
             _StorageCtrl.GetStorageInteger(
-                ZALNORIA_EStorage_Settings.eSSAdvNFC
-                , ZALNORIA_EApp.eAPP_HPHAL
+                ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                , ZALNORIA_EApp.ZALNORIA_eApp_UI
                 , group
                 , keyDTScomm
                 , out value);
@@ -140,8 +140,8 @@ namespace RalvoNia.HP
             string keyDTSLogoType = "Config_DTSLogoType";
             value = 0;
             _StorageCtrl.GetStorageInteger(
-                ZALNORIA_EStorage_Settings.eSSAdvNFC
-                , ZALNORIA_EApp.eAPP_HPHAL
+                ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                , ZALNORIA_EApp.ZALNORIA_eApp_UI
                 , group
                 , keyDTSLogoType
                 , out value);
@@ -149,8 +149,8 @@ namespace RalvoNia.HP
             string keyDTSString = "Config_DTSCommStr";
             string valueDTSString = "";
             int iRet = _StorageCtrl.GetStorageString(
-                ZALNORIA_EStorage_Settings.eSSAdvNFC
-                , ZALNORIA_EApp.eAPP_HPHAL
+                ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                , ZALNORIA_EApp.ZALNORIA_eApp_UI
                 , group
                 , keyDTSString
                 , out valueDTSString);
@@ -255,8 +255,8 @@ namespace RalvoNia.HP
                 uint value;
                 key = "Config_HideRestore";
                 _StorageCtrl.GetStorageInteger(
-                    ZALNORIA_EStorage_Settings.eSSAdvNFC
-                    , ZALNORIA_EApp.eAPP_HPHAL
+                    ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                    , ZALNORIA_EApp.ZALNORIA_eApp_UI
                     , group
                     , key
                     , out value);
@@ -325,8 +325,8 @@ namespace RalvoNia.HP
             key = "Config_DDReset";
             
             _StorageCtrl.GetStorageInteger(
-                ZALNORIA_EStorage_Settings.eSSAdvNFC
-                , ZALNORIA_EApp.eAPP_HPHAL
+                ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                , ZALNORIA_EApp.ZALNORIA_eApp_UI
                 , group
                 , key
                 , out value);
@@ -378,8 +378,8 @@ namespace RalvoNia.HP
                 group = "";
                 value = 0;
                 _StorageCtrl.GetStorageInteger(
-                    ZALNORIA_EStorage_Settings.eSSAdvNFC
-                    , ZALNORIA_EApp.eAPP_HPHAL
+                    ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG
+                    , ZALNORIA_EApp.ZALNORIA_eApp_UI
                     , group
                     , key
                     , out value);

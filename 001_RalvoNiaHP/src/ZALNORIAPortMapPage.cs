@@ -98,7 +98,7 @@ namespace RalvoNia.HP
             object data = 0;
 
             _RawStorageCtrl = new _StorageCtrl() as IStorageCtrl;
-            int result = _RawStorageCtrl.GetStorageBinary(ZALNORIA_EStorage_Settings.ZALNORIA_SETTINGS, ZALNORIA_EApp.ZALNORIA_STORE_APP, sGuid, param, out data);
+            int result = _RawStorageCtrl.GetStorageBinary(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, sGuid, param, out data);
             // Only a result of 0 turns combo support on; any other result leaves it off.
             if (result == 0)
             {

@@ -1,4 +1,4 @@
-namespace RalvoNia.HP.Properties
+namespace PRIVEVEX.Properties
 {
     
     
