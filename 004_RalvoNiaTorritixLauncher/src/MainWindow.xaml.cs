@@ -544,8 +544,8 @@ namespace RalvoNia.Torritix.Launcher
                 case TorneMex.EIDTDeviceType.DEVICEPART_HEADPHONE:
                     strDevType = "Headphone";
                     uModeValue = 1;
-                    _StorageCtrl.GetStorageInteger(TorneMex.Interfaces.ZALNORIA_EStorage_Settings.ZALNORIA_STORAGE_SYSTEM,
-                                                      TorneMex.Interfaces.ZALNORIA_EApp.ZALNORIA_APP_UNDEFINED,
+                    _StorageCtrl.GetStorageInteger(TorneMex.Interfaces.ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG,
+                                                      TorneMex.Interfaces.ZALNORIA_EApp.ZALNORIA_eApp_UI,
                                                       strSection,
                                                       strDevType,
                                                       out uModeValue);
@@ -554,8 +554,8 @@ namespace RalvoNia.Torritix.Launcher
                 case TorneMex.EIDTDeviceType.DEVICEPART_RENDER:
                     strDevType = "Speaker";
                     uModeValue = 2;
-                    _StorageCtrl.GetStorageInteger(TorneMex.Interfaces.ZALNORIA_EStorage_Settings.ZALNORIA_STORAGE_SYSTEM,
-                                                      TorneMex.Interfaces.ZALNORIA_EApp.ZALNORIA_APP_UNDEFINED,
+                    _StorageCtrl.GetStorageInteger(TorneMex.Interfaces.ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG,
+                                                      TorneMex.Interfaces.ZALNORIA_EApp.ZALNORIA_eApp_UI,
                                                       strSection,
                                                       strDevType,
                                                       out uModeValue);

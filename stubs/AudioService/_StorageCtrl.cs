@@ -1,8 +1,11 @@
 // Stand-in for the audio service's settings store (IStorageCtrl), which this machine lacks. Values
 // live in the current user's registry under Software\ZALNORIA\AudioService\<scope>\<app>\<group>;
-// under Mono that registry is a set of files below $HOME/.mono. A value never written reads as
+// under Mono that registry is a set of files below $HOME/.mono. A value never written is read from
+// the OEM configuration the hardware description installs (its config elements), else reads as
 // not found (0x80070002) and zero.
 using System;
+using System.Linq;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using TorneMex.Interfaces;
 
@@ -25,6 +28,12 @@ namespace TorneMex
             using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(KeyPath(settings, app, group)))
             {
                 value = regKey == null ? null : regKey.GetValue(key);
+            }
+            if (value == null)
+            {
+                XElement config = Hardware.Root.Elements("config").FirstOrDefault(c => (string)c.Attribute("settings") == settings.ToString()
+                    && (string)c.Attribute("app") == app.ToString() && ((string)c.Attribute("group") ?? "") == (group ?? "") && (string)c.Attribute("key") == key);
+                value = config == null ? null : (string)config.Attribute("value");
             }
             return value == null ? E_FILENOTFOUND : Hardware.S_OK;
         }
