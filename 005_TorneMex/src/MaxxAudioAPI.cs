@@ -31,9 +31,6 @@ namespace TorneMex
         [DllImport("kernel32.dll", EntryPoint = "GetProcAddress")]
         static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)]string lpProcName);
 
-        [DllImport("kernel32.dll", EntryPoint = "FreeLibrary")]
-        static extern bool FreeLibrary(IntPtr hModule);
-
         // c-tor
         public MaxxAudioAPI()
         {
@@ -46,20 +43,6 @@ namespace TorneMex
             else
             {
                 hModule = LoadLibrary("MaxxAudioAPI.dll");
-            }
-        }
-
-        public bool IsLoaded
-        {
-            get { return hModule != IntPtr.Zero; }
-        }
-
-        public void FreeMaxxLibrary()
-        {
-            if (hModule != IntPtr.Zero)
-            {
-                FreeLibrary(hModule);
-                hModule = IntPtr.Zero;
             }
         }
 
