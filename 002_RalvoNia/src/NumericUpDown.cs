@@ -7,17 +7,14 @@ using System.Windows.Controls.Primitives;
 namespace RalvoNia
 {
     /// <summary>
-    /// A number box with up and down buttons; ValueChanged is raised when Value changes.
+    /// A number box (0 and up) with up and down buttons; ValueChanged is raised when Value
+    /// changes.
     /// </summary>
     public class NumericUpDown : UserControl
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
             "Value", typeof(decimal), typeof(NumericUpDown),
             new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnValueChanged, CoerceValue));
-
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(decimal), typeof(NumericUpDown), new PropertyMetadata(0m));
-
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(decimal), typeof(NumericUpDown), new PropertyMetadata(3600m));
 
         public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent(
             "ValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<decimal>), typeof(NumericUpDown));
@@ -65,28 +62,18 @@ namespace RalvoNia
             set { SetValue(ValueProperty, value); }
         }
 
-        public decimal Minimum
-        {
-            get { return (decimal)GetValue(MinimumProperty); }
-            set { SetValue(MinimumProperty, value); }
-        }
-
-        public decimal Maximum
-        {
-            get { return (decimal)GetValue(MaximumProperty); }
-            set { SetValue(MaximumProperty, value); }
-        }
-
         public event RoutedPropertyChangedEventHandler<decimal> ValueChanged
         {
             add { AddHandler(ValueChangedEvent, value); }
             remove { RemoveHandler(ValueChangedEvent, value); }
         }
 
+        /// <summary>
+        /// The box counts from 0 up.
+        /// </summary>
         private static object CoerceValue(DependencyObject d, object value)
         {
-            NumericUpDown control = (NumericUpDown)d;
-            return Math.Max(control.Minimum, Math.Min(control.Maximum, (decimal)value));
+            return Math.Max(0m, (decimal)value);
         }
 
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
