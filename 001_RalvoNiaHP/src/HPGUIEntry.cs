@@ -14,7 +14,7 @@ namespace RalvoNia.HP
         /// <summary>
         /// Every page of the skin: navigation key and class.
         /// </summary>
-        internal static readonly string[,] Pages =
+        private static readonly string[,] Pages =
         {
             { "StartupPage", "RalvoNia.HP.HPLayout" },
             { "SettingPage", "RalvoNia.HP.SettingPage" },

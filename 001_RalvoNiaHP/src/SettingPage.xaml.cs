@@ -10,7 +10,7 @@ namespace RalvoNia.HP
         /// <summary>
         /// The tabs: the navigation key of each page and the string ID of its title.
         /// </summary>
-        internal static readonly string[,] Tabs =
+        private static readonly string[,] Tabs =
         {
             { "MainPage", "IDS_TAB_MAIN" },
             { "ListeningPage", "IDS_TAB_LISTENING" },
