@@ -206,11 +206,10 @@ namespace RalvoNia
                     }
                 }
 
-                // GUIEntry stays null if LoadStartupSetting returned early or the created type
-                // does not implement IIDTGUIEntry, so the command line is only passed on when
-                // there is an entry.
-                if (GUIEntry != null) GUIEntry.ProcessCommandLine(e.Args);                
                 createMainWindow();
+                // The arguments of this start wait in the command file written above; the page
+                // they ask for is shown once the main window is up.
+                Dispatcher.BeginInvoke(new Action(RalvoNia.MainWindow.ProcessCommandFile));
             }            
         }
 

@@ -35,24 +35,33 @@ namespace RalvoNia
         {
             if (msg == WM_APP_NOTIFY)
             {
-                string cmdFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZALNORIA\\NetGUI\\Cmd\\NetGUI.cmd");
-                try
-                {
-                    // A start without arguments writes no file; the last arguments are not replayed.
-                    if (File.Exists(cmdFilePath) && App.GUIEntry != null)
-                    {
-                        string[] args = Serializer.XmlDeserialize<string[]>(cmdFilePath);
-                        File.Delete(cmdFilePath);
-                        App.GUIEntry.ProcessCommandLine(args);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    App.Log(ex);
-                }
+                ProcessCommandFile();
                 handled = true;
             }
             return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Shows the page the last start asked for. The file goes once it is read, so arguments
+        /// that were handled are not replayed.
+        /// </summary>
+        internal static void ProcessCommandFile()
+        {
+            string cmdFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZALNORIA\\NetGUI\\Cmd\\NetGUI.cmd");
+            try
+            {
+                // A start without arguments writes no file.
+                if (File.Exists(cmdFilePath) && App.GUIEntry != null)
+                {
+                    string[] args = Serializer.XmlDeserialize<string[]>(cmdFilePath);
+                    File.Delete(cmdFilePath);
+                    App.GUIEntry.ProcessCommandLine(args);
+                }
+            }
+            catch (Exception ex)
+            {
+                App.Log(ex);
+            }
         }
     }
 }
