@@ -39,23 +39,34 @@ namespace RalvoNia.Tests
             parts.andreaFun.MasterBeam = true;
             parts.SRSFun.SRSPlatform = eSRSPlatform.Headphone;
 
-            parts.RemoveAllDefSettings(1);
             parts.SetVisibleByHandle(12, (uint)eDeviceFormVisible.eDFVisHide);
             Assert.False(enumerator.RenderDevices[1].DeviceVisibility);
+            bool volumeChanged = false;
+            enumerator.PropertyChanged += (s, e) => volumeChanged |= e.PropertyName == "MasterRendVolLevel";
             parts.SetVisibleByHandle(12, (uint)eDeviceFormVisible.eDFVisDefaultShow);
             Assert.True(enumerator.RenderDevices[1].DeviceVisibility);
-            Assert.True(SpinWait.Until(() => defaultChanges == 1));
-            // The master volume now follows the new default render device.
+            // The master volume now follows the new default render device, and its views are told.
+            Assert.True(SpinWait.Until(() => defaultChanges == 1 && volumeChanged));
+            Assert.Equal(1.0f, enumerator.MasterRendVolLevel);
             enumerator.MasterRendVolLevel = 0.1f;
-            parts.SetVisibleByHandle(11, (uint)eDeviceFormVisible.eDFVisDefaultShow);
+            // With no default chosen, the first render device serves again.
+            parts.RemoveAllDefSettings(1);
             Assert.True(SpinWait.Until(() => defaultChanges == 2));
             Assert.Equal(0.5f, enumerator.MasterRendVolLevel);
 
+            enumerator.PowerMgr.PowerSec = 30;
+            enumerator.PowerMgr.PowerEnable = false;
+            enumerator.AdvSettings.PopupEventDialog = false;
+            enumerator.AdvSettings.SwapCenterLfe = true;
             parts.RestoreAll();
-            ZALNORIACommonParts again = new ZALNORIADeviceEnumerator().CommonParts;
-            Assert.False(again.speexFun.SpeexNS);
-            Assert.False(again.andreaFun.MasterBeam);
-            Assert.Equal(eSRSPlatform.Speaker, again.SRSFun.SRSPlatform);
+            ZALNORIADeviceEnumerator again = new ZALNORIADeviceEnumerator();
+            Assert.False(again.CommonParts.speexFun.SpeexNS);
+            Assert.False(again.CommonParts.andreaFun.MasterBeam);
+            Assert.Equal(eSRSPlatform.Speaker, again.CommonParts.SRSFun.SRSPlatform);
+            Assert.Equal(10, again.PowerMgr.PowerSec);
+            Assert.True(again.PowerMgr.PowerEnable);
+            Assert.True(again.AdvSettings.PopupEventDialog);
+            Assert.False(again.AdvSettings.SwapCenterLfe);
         }
     }
 }

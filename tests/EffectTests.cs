@@ -92,9 +92,9 @@ namespace RalvoNia.Tests
         [Fact]
         public void HardwarePresetsFollowTheHeadphoneJack()
         {
-            TestMachine.Use();
-            new _StorageCtrl().SetStorageBinary(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, "", "Config_HWPresetList",
-                PresetLists(PresetList(0, "Speaker Flat", "Speaker Loud"), PresetList(1, "HP Flat", "HP Bass", "HP Vocal")));
+            byte[] lists = PresetLists(PresetList(0, "Speaker Flat", "Speaker Loud"), PresetList(1, "HP Flat", "HP Bass", "HP Vocal"));
+            TestMachine.Use(TestMachine.Hardware.Replace("</hardware>", "<config settings='ZALNORIA_eSYSTEM_CONFIG' app='ZALNORIA_eApp_UI' key='Config_HWPresetList' binary='"
+                + string.Join(" ", lists.Select(b => b.ToString("X2"))) + "' /></hardware>"));
             ZALNORIADeviceEnumerator enumerator = new ZALNORIADeviceEnumerator();
             APOHwPreset preset = enumerator.CommonParts.APOHWPreset;
             List<string> changed = new List<string>();
@@ -103,7 +103,9 @@ namespace RalvoNia.Tests
             // Headphones are plugged in, so the headphone path's list is shown.
             Assert.Equal(new[] { "HP Flat", "HP Bass", "HP Vocal" }, preset.PresetNames);
             preset.PresetIndex = 2;
-            preset.PresetIndex = 7;
+            // The preset reached the driver, on the headphone pin.
+            Assert.Equal("HP Vocal", (string)TestMachine.Description.Attribute("hwPreset"));
+            Assert.Equal("0221101F", (string)TestMachine.Description.Attribute("hwPresetPin"));
             preset.BeatsOn = true;
             Assert.Equal(2, new ZALNORIADeviceEnumerator().CommonParts.APOHWPreset.PresetIndex);
             Assert.True(new ZALNORIADeviceEnumerator().CommonParts.APOHWPreset.BeatsOn);

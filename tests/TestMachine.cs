@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Xml.Linq;
 using Microsoft.Win32;
 using TorneMex;
 using TorneMex.Interfaces;
@@ -50,6 +52,14 @@ namespace RalvoNia.Tests
         public static void Configure(string key, uint value)
         {
             new _StorageCtrl().SetStorageInteger(ZALNORIA_EStorage_Settings.ZALNORIA_eSYSTEM_CONFIG, ZALNORIA_EApp.ZALNORIA_eApp_UI, "", key, value);
+        }
+
+        /// <summary>
+        /// The hardware description as the audio service's stand-ins hold it now.
+        /// </summary>
+        public static XElement Description
+        {
+            get { return (XElement)typeof(_DeviceEnum).Assembly.GetType("TorneMex.Hardware").GetProperty("Root", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null); }
         }
 
         public static void Use(string hardware = Hardware)

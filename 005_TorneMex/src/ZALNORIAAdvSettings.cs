@@ -50,6 +50,15 @@ namespace TorneMex
             set { Write("SwapCenterLfe", value); }
         }
 
+        /// <summary>
+        /// Puts the values back to the ones read when nothing is stored.
+        /// </summary>
+        internal void Restore()
+        {
+            PopupEventDialog = true;
+            SwapCenterLfe = false;
+        }
+
         public bool PopUpCheckBoxAvailable
         {
             get { return _Portal.IsAvailable("Config_PopUpCheckBoxAvailable"); }

@@ -8,7 +8,7 @@ namespace TorneMex
     /// <summary>
     /// What the panel reaches across devices: the effect of each kind that the pages show (the
     /// one of the default device when it has it), endpoint visibility and default devices, and
-    /// the reset of every effect.
+    /// the reset of every setting.
     /// </summary>
     public class ZALNORIACommonParts
     {
@@ -180,7 +180,8 @@ namespace TorneMex
         }
 
         /// <summary>
-        /// Puts every effect of every device back to its defaults.
+        /// Puts every effect of every device, the power saving and the advanced settings back to
+        /// their defaults.
         /// </summary>
         public void RestoreAll()
         {
@@ -189,6 +190,8 @@ namespace TorneMex
                 foreach (IDTAPO apo in device.APOs)
                     apo.Restore();
             }
+            _Portal.PowerMgr.Restore();
+            _Portal.AdvSettings.Restore();
         }
     }
 }

@@ -85,6 +85,9 @@ namespace TorneMex
                     _CommonParts.CheckDefaultDevices();
                 if (_PortMap != null)
                     _PortMap.CheckSelectedConfig();
+                // The master values are those of the default devices, which may have changed.
+                foreach (string propertyName in new[] { "MasterRendVolLevel", "MasterCapVolLevel", "MasterRenderMute", "MasterCapMute" })
+                    RaisePropertyChanged(propertyName);
             }
         }
 

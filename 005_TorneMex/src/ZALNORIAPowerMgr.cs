@@ -50,6 +50,15 @@ namespace TorneMex
             set { Write("PowerEnable", value ? 1u : 0u, "PowerEnable"); }
         }
 
+        /// <summary>
+        /// Puts the values back to the ones read when nothing is stored.
+        /// </summary>
+        internal void Restore()
+        {
+            PowerSec = (int)DefaultPowerSec;
+            PowerEnable = true;
+        }
+
         public bool PowerSecAvailable
         {
             get { return _Portal.IsAvailable("Config_PowerSecAvailable"); }

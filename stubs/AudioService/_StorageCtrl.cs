@@ -1,8 +1,8 @@
 // Stand-in for the audio service's settings store (IStorageCtrl), which this machine lacks. Values
 // live in the current user's registry under Software\ZALNORIA\AudioService\<scope>\<app>\<group>;
 // under Mono that registry is a set of files below $HOME/.mono. A value never written is read from
-// the OEM configuration the hardware description installs (its config elements), else reads as
-// not found (0x80070002) and zero.
+// the OEM configuration the hardware description installs (its config elements: a value, or a
+// binary value as hex bytes), else reads as not found (0x80070002) and zero.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -33,7 +33,8 @@ namespace TorneMex
             {
                 XElement config = Hardware.Root.Elements("config").FirstOrDefault(c => (string)c.Attribute("settings") == settings.ToString()
                     && (string)c.Attribute("app") == app.ToString() && ((string)c.Attribute("group") ?? "") == (group ?? "") && (string)c.Attribute("key") == key);
-                value = config == null ? null : (string)config.Attribute("value");
+                value = config == null ? null : config.Attribute("binary") == null ? (object)(string)config.Attribute("value")
+                    : ((string)config.Attribute("binary")).Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(b => Convert.ToByte(b, 16)).ToArray();
             }
             return value == null ? E_FILENOTFOUND : Hardware.S_OK;
         }
@@ -71,16 +72,6 @@ namespace TorneMex
         public int SetStorageInteger(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, uint value)
         {
             return Write(settings, app, group, key, unchecked((int)value), RegistryValueKind.DWord);
-        }
-
-        public int SetStorageString(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, string value)
-        {
-            return Write(settings, app, group, key, value, RegistryValueKind.String);
-        }
-
-        public int SetStorageBinary(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, object value)
-        {
-            return Write(settings, app, group, key, value, RegistryValueKind.Binary);
         }
     }
 }

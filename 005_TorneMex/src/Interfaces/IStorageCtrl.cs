@@ -23,11 +23,5 @@ namespace TorneMex.Interfaces {
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int SetStorageInteger(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, uint value);
-
-        [MethodImpl(MethodImplOptions.PreserveSig)]
-        int SetStorageString(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, string value);
-
-        [MethodImpl(MethodImplOptions.PreserveSig)]
-        int SetStorageBinary(ZALNORIA_EStorage_Settings settings, ZALNORIA_EApp app, string group, string key, object value);
     }
 }
