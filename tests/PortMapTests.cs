@@ -38,9 +38,9 @@ namespace RalvoNia.Tests
             Assert.Equal("IDS_SPEAKER_BOX", headphone.portObj.DeviceTypeNameLocId);
             Assert.Equal(1, headphone.DevListSelected);
 
-            enumerator.RenderDevices[0].SpeakerConfig.SelectedConfig = 1;
-            Assert.Equal(1, portMap.SelectedConfig);
+            _DeviceEnum.SetSpeakerConfig(11, 1);
             Assert.True(SpinWait.Until(() => changed.Count > 0));
+            Assert.Equal(1, portMap.SelectedConfig);
             Assert.Equal(new[] { "SelectedConfig" }, changed);
         }
 

@@ -104,8 +104,6 @@ namespace TorneMex
             set
             {
                 ObservableCollection<string> names = PresetNames;
-                if (value < 0 || value >= names.Count)
-                    return;
                 ulong pinConfigHP, pinConfigSpeaker;
                 _HWPresetCtrls.GetPinConfig(out pinConfigHP, out pinConfigSpeaker);
                 if (_HWPresetCtrls.ApplyHWPreset(_Path == PathHeadphone ? pinConfigHP : pinConfigSpeaker, (byte)names[value].Length, names[value]) != 0)
@@ -130,7 +128,9 @@ namespace TorneMex
 
         internal override void Restore()
         {
-            PresetIndex = 0;
+            // The path's first preset, when the OEM configured a list for it.
+            if (PresetNames.Count > 0)
+                PresetIndex = 0;
             BeatsOn = false;
         }
     }

@@ -6,7 +6,7 @@ namespace TorneMex
     /// <summary>
     /// The MaxxAudio effect of a render endpoint, through the MaxxAudio library: its output mode
     /// and its presets, factory and user, which WavesCustomPresetObj keeps. The presets apply to
-    /// the endpoint's stream format.
+    /// a fixed stream format, 48 kHz, 16-bit stereo.
     /// </summary>
     public class IDTAPOMaxxAudio : IDTAPO
     {

@@ -37,11 +37,6 @@ namespace TorneMex
             return Convert.ToString(value);
         }
 
-        internal void SetValue(string valueName, object value)
-        {
-            _DeviceEnum.SetDeviceValue(DeviceHandle, valueName, value);
-        }
-
         internal bool GetFlag(string valueName)
         {
             string value = GetValue(valueName);
@@ -192,11 +187,6 @@ namespace TorneMex
             {
                 int value;
                 return int.TryParse(_Device.GetValue("speakerConfig"), out value) ? value : 0;
-            }
-            set
-            {
-                _Device.SetValue("speakerConfig", value);
-                _Device.DEPortal.OnDriverChange();
             }
         }
     }

@@ -149,11 +149,7 @@ namespace TorneMex
         public int DevListSelected
         {
             get { return _DevTypes.IndexOf(portObj.DeviceType); }
-            set
-            {
-                if (value >= 0 && value < _DevTypes.Count)
-                    portObj.DeviceType = _DevTypes[value];
-            }
+            set { portObj.DeviceType = _DevTypes[value]; }
         }
     }
 }

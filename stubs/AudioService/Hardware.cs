@@ -56,12 +56,6 @@ namespace TorneMex
                 notifyEvents.Add(hEvent);
         }
 
-        internal static void RemoveNotifyEvent(IntPtr hEvent)
-        {
-            lock (notifyEvents)
-                notifyEvents.Remove(hEvent);
-        }
-
         /// <summary>
         /// Sets every registered event, as the driver does after a change.
         /// </summary>

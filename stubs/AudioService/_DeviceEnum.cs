@@ -1,7 +1,7 @@
 // Stand-in for the audio service's device list object (IDeviceEnum), which this machine lacks:
 // it answers from the hardware description that Hardware.cs loads. A value is an attribute of the
 // endpoint or port element; the setters change it in memory. SetJackPresence lets a caller plug a
-// jack in or pull it out, as a user would.
+// jack in or pull it out, as a user would; SetSpeakerConfig switches an endpoint's speakers.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -22,16 +22,6 @@ namespace TorneMex
             XAttribute attribute = Hardware.Endpoint(hDevice) == null ? null : Hardware.Endpoint(hDevice).Attribute(valueName);
             valueData = attribute == null ? null : attribute.Value;
             return attribute == null ? Hardware.E_NOTFOUND : Hardware.S_OK;
-        }
-
-        int IDeviceEnum.SetDeviceValue(int hDevice, string valueName, object valueData)
-        {
-            XElement endpoint = Hardware.Endpoint(hDevice);
-            if (endpoint == null)
-                return Hardware.E_NOTFOUND;
-            endpoint.SetAttributeValue(valueName, Convert.ToString(valueData));
-            Hardware.Changed();
-            return Hardware.S_OK;
         }
 
         int IDeviceEnum.GetPortIds(int hDevice, out object portIds)
@@ -72,6 +62,16 @@ namespace TorneMex
         public static void SetJackPresence(int hDevice, uint portId, bool present)
         {
             ((IDeviceEnum)new _DeviceEnum()).SetPortValue(hDevice, portId, "presence", present ? "1" : "0");
+        }
+
+        /// <summary>
+        /// Switches the speaker configuration the driver runs on an endpoint; the driver then
+        /// tells its listeners.
+        /// </summary>
+        public static void SetSpeakerConfig(int hDevice, int config)
+        {
+            Hardware.Endpoint(hDevice).SetAttributeValue("speakerConfig", config);
+            Hardware.Changed();
         }
     }
 }

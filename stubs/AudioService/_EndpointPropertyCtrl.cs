@@ -1,7 +1,8 @@
 // Stand-in for the audio service's endpoint property object (IEndpointPropertyCtrl), which this
 // machine lacks. Properties, visibility and the default device are attributes of the endpoint in
 // the hardware description (visible, default, or the property's own name); one default device per
-// flow serves every role. Each change sets the driver's notification events.
+// flow serves every role. Each change sets the driver's notification events. Slots that nothing
+// calls return E_NOTIMPL.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -32,14 +33,6 @@ namespace TorneMex
             return Hardware.S_OK;
         }
 
-        int IEndpointPropertyCtrl.GetPropKey(int hDevice, ZALNORIA_EEndpointProperty propType, uint modeFlags, string valueName, out object valueData)
-        {
-            XElement endpoint = Hardware.Endpoint(hDevice);
-            XAttribute attribute = endpoint == null ? null : endpoint.Attribute(valueName);
-            valueData = attribute == null ? null : attribute.Value;
-            return attribute == null ? Hardware.E_NOTFOUND : Hardware.S_OK;
-        }
-
         int IEndpointPropertyCtrl.SetPropKey(int hDevice, ZALNORIA_EEndpointProperty propType, uint modeFlags, string valueName, ref object valueData)
         {
             return Set(hDevice, valueName, valueData);
@@ -50,6 +43,7 @@ namespace TorneMex
             return Set(hDevice, "visible", enableEndpoint != 0 ? 1 : 0);
         }
 
+        int IEndpointPropertyCtrl.GetPropKey(int hDevice, ZALNORIA_EEndpointProperty propType, uint modeFlags, string valueName, out object valueData) { valueData = null; return Hardware.E_NOTIMPL; }
         int IEndpointPropertyCtrl.SetVendorHdmiAsDefaultDevice() { return Hardware.E_NOTIMPL; }
     }
 }

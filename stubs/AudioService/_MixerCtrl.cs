@@ -58,12 +58,7 @@ namespace TorneMex
             return Hardware.S_OK;
         }
 
-        int IMixerCtrl2.UnregisterEndpointNotificationCallbackEvent(IntPtr hEvent, uint eventFlags)
-        {
-            Hardware.RemoveNotifyEvent(hEvent);
-            return Hardware.S_OK;
-        }
-
+        int IMixerCtrl2.UnregisterEndpointNotificationCallbackEvent(IntPtr hEvent, uint eventFlags) { return Hardware.E_NOTIMPL; }
         int IMixerCtrl2.SetRecordingDevice(int hDevice, int PortNID) { return Hardware.E_NOTIMPL; }
         int IMixerCtrl2.GetRecordingDevice(int hDevice, out uint PortNID) { PortNID = 0; return Hardware.E_NOTIMPL; }
         int IMixerCtrl2.GetGain(int hDevice, STMIX_CHANNEL channelID, out float pVal) { pVal = 0; return Hardware.E_NOTIMPL; }

@@ -32,18 +32,13 @@ namespace TorneMex
             return Hardware.S_OK;
         }
 
-        int ISRSPremiumCtrl.get_RegistryPath(out string strRegistryPath)
-        {
-            strRegistryPath = registryPath;
-            return Hardware.S_OK;
-        }
-
         int ISRSPremiumCtrl.put_RegistryPath(string strRegistryPath)
         {
             registryPath = strRegistryPath ?? "";
             return Hardware.S_OK;
         }
 
+        int ISRSPremiumCtrl.get_RegistryPath(out string strRegistryPath) { strRegistryPath = null; return Hardware.E_NOTIMPL; }
         int ISRSPremiumCtrl.GetTypeInfoCount() { return Hardware.E_NOTIMPL; }
         int ISRSPremiumCtrl.GetTypeInfo() { return Hardware.E_NOTIMPL; }
         int ISRSPremiumCtrl.GetIDsOfNames() { return Hardware.E_NOTIMPL; }

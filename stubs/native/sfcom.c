@@ -1,5 +1,5 @@
 /* Stand-in for the SonicFocus library (SFCOM64.dll / SFCOM.dll), which this machine lacks. It
- * keeps the power, solo, selected playback device and preset, and four user controls (vocal
+ * keeps the power, selected playback device and preset, and four user controls (vocal
  * clarity, surround, bass, adaptive volume). Each preset (music, movie, game) has factory values
  * and saved values: choosing another preset loads its saved values, choosing the current one again
  * saves the controls as they are, and a reset puts the factory values back. */
@@ -17,7 +17,6 @@ static const int factory[PRESETS][CONTROLS] = { { 5, 5, 6, 0 }, { 7, 8, 4, 0 }, 
 
 static int initialized;
 static int power = 1;
-static int solo;
 static int preset;
 static int saved[PRESETS][CONTROLS];
 static int controls[CONTROLS];
@@ -42,9 +41,6 @@ int sffxInitLite(void)
     }
     return SF_SUCCESS;
 }
-
-int sffxFreeLite(void) { return SF_SUCCESS; }
-int sffxClean(void) { return SF_SUCCESS; }
 
 /* The library numbers the playback devices it is asked about in the order it meets them. The
  * ID arrives as UTF-16. */
@@ -78,8 +74,6 @@ int sffxSetSelectedPlaybackDevice(int index)
     return SF_SUCCESS;
 }
 
-int sffxGetDefaultPlaybackDevice(void) { return device_count > 0 ? selected_device : SF_ERROR; }
-
 int sffxSetPreset(int p)
 {
     if (p < 0 || p >= PRESETS)
@@ -112,8 +106,6 @@ int sffxSetPower(int mode)
 }
 
 int sffxGetPower(void) { return power; }
-int sffxSetSolo(int value) { solo = value; return SF_SUCCESS; }
-int sffxGetSolo(void) { return solo; }
 int sffxGetNumUserControls(void) { return CONTROLS; }
 
 int sffxGetUserControlInfo(int index, int *type, int *max_value)
@@ -139,13 +131,3 @@ int sffxGetUserControlValue(int index)
         return SF_ERROR;
     return controls[index];
 }
-
-int sffxRegisterNotificationCallback(void *callback, void *data, int peak_meter)
-{
-    (void)callback;
-    (void)data;
-    (void)peak_meter;
-    return SF_SUCCESS;
-}
-
-int sffxUnregisterNotificationCallback(void) { return SF_SUCCESS; }

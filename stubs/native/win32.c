@@ -4,8 +4,8 @@
  *
  * LoadLibrary and LoadLibraryEx open a module by dlopen, looking first beside this library, as
  * Windows looks in the program's folder; a module that is not there gives 0, as on Windows.
- * CallNamedPipe answers for the ZALNORIA Assistant on \\.\pipe\stacsv: it keeps the function and
- * registry values it is sent and replies "<command> <status> [<value>]"; other pipes fail.
+ * CallNamedPipe answers for the ZALNORIA Assistant on \\.\pipe\stacsv: it keeps the function
+ * values it is sent and replies "<command> <status> [<value>]"; other pipes fail.
  * LoadString finds no string resources in the modules dlopen gives, so it fails as Windows does
  * for a missing string. */
 #define _GNU_SOURCE
@@ -17,7 +17,6 @@
 
 #define PIPE_BUFSIZE (1024 + 128)
 #define MAX_FUNCTIONS 256
-#define MAX_REGVALUES 64
 
 static char own_dir[4096];
 
@@ -72,17 +71,10 @@ int LoadString(void *module, unsigned int id, char *buffer, int size)
     return 0;
 }
 
-/* The Assistant's state: function values by number, registry values by key and name. */
+/* The Assistant's state: function values by number. */
 static int function_numbers[MAX_FUNCTIONS];
 static int function_values[MAX_FUNCTIONS];
 static int function_count;
-
-static struct {
-    char key[256];
-    char name[128];
-    char value[256];
-} reg_values[MAX_REGVALUES];
-static int reg_count;
 
 static int *function_slot(int number, int create)
 {
@@ -94,30 +86,6 @@ static int *function_slot(int number, int create)
     function_numbers[function_count] = number;
     function_values[function_count] = 0;
     return &function_values[function_count++];
-}
-
-/* SETREGSTR and SETREGDWORD carry fixed slots after the command and its zero byte: the key (256
- * bytes), the name (128) and the value as text (256). */
-static int set_registry(const char *message, int length, int command_length)
-{
-    int offset = command_length + 1;
-    if (length < offset + 256 + 128 + 1)
-        return 1;
-    const char *key = message + offset;
-    const char *name = key + 256;
-    const char *value = name + 128;
-    int i;
-    for (i = 0; i < reg_count; i++)
-        if (strncmp(reg_values[i].key, key, 255) == 0 && strncmp(reg_values[i].name, name, 127) == 0)
-            break;
-    if (i == MAX_REGVALUES)
-        return 1;
-    if (i == reg_count)
-        reg_count++;
-    strncpy(reg_values[i].key, key, 255);
-    strncpy(reg_values[i].name, name, 127);
-    strncpy(reg_values[i].value, value, 255);
-    return 0;
 }
 
 int CallNamedPipe(const char *pipe, const unsigned char *in, int in_size, unsigned char *out, int out_size, int *bytes_read, int timeout)
@@ -143,10 +111,6 @@ int CallNamedPipe(const char *pipe, const unsigned char *in, int in_size, unsign
     } else if (sscanf(message, "GETFUNCTION %d", &number) == 1) {
         int *slot = function_slot(number, 0);
         snprintf(reply, sizeof(reply), "GETFUNCTION %d %d", slot == NULL, slot ? *slot : 0);
-    } else if (strcmp(message, "SETREGSTR") == 0) {
-        snprintf(reply, sizeof(reply), "SETREGSTR %d", set_registry(message, in_size, 9));
-    } else if (strcmp(message, "SETREGDWORD") == 0) {
-        snprintf(reply, sizeof(reply), "SETREGDWORD %d", set_registry(message, in_size, 11));
     } else {
         snprintf(reply, sizeof(reply), "ERROR 1");
     }

@@ -20,8 +20,6 @@ namespace TorneMex.Interfaces {
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetDeviceValue(int hDevice, string valueName, out object valueData);
 
-        int SetDeviceValue(int hDevice, string valueName, object valueData);
-
         /// <summary>
         /// The port IDs of one endpoint, as a uint array.
         /// </summary>
@@ -33,9 +31,10 @@ namespace TorneMex.Interfaces {
         int SetPortValue(int hDevice, uint portId, string valueName, object valueData);
 
         /// <summary>
-        /// The jack panels and port-map schemas of the machine, as XML: a portmap element with
-        /// panel elements (loc, rows, cols) and schema elements of jack elements (device, port,
-        /// panel, row, col, color), each jack listing its dev choices (name, loc, type, layout).
+        /// The jack panels and port-map schemas of the machine, as XML: a portmap element naming
+        /// its endpoint (device), with panel elements (loc, rows, cols) and schema elements of
+        /// jack elements (port, panel, row, col), each jack listing its dev choices (name, loc,
+        /// type, layout). A jack's colour is its port's.
         /// </summary>
         int GetPortMapLayout(out string layoutXml);
     }
