@@ -34,7 +34,10 @@ namespace RalvoNia.HP
             // raises Unchecked, which redraws the illustration.
             if (noiseReduce && beam)
             {
-                _APOSpeex.SpeexNS = false;
+                if (_APOSpeex != null)
+                {
+                    _APOSpeex.SpeexNS = false;
+                }
                 this.noiseReduceCheckBox.IsChecked = false;
             }   
         }
@@ -42,7 +45,10 @@ namespace RalvoNia.HP
         {
             bool noiseReduce = this.noiseReduceCheckBox.IsChecked.Value;
             // Written straight to the APO because the noise checkbox is not bound.
-            _APOSpeex.SpeexNS = noiseReduce;
+            if (_APOSpeex != null)
+            {
+                _APOSpeex.SpeexNS = noiseReduce;
+            }
             // There is no BeamForming APO on any capture device, so only noise reduction is
             // changed.
             if (_APOBeamFormingfun == null)
@@ -86,7 +92,7 @@ namespace RalvoNia.HP
                 {
                     if (iApo.Name == "BeamForming")
                     {
-                        if (_APOBeamFormingfun == null)
+                        if (newObj == null)
                         {
                             newObj = iApo;
                         }
@@ -121,12 +127,12 @@ namespace RalvoNia.HP
                 TimeLogger.LogStart("Start Log RecordingPage Time:");
                 this.refreshBFObj();
                 
-                bool bNC = this._APOSpeex.SpeexNS;
-                // A one-time copy. Since BindingSpeexNC binds nothing, this copy and
-                // noiseReduceCheckBox_Click are what keep the checkbox and SpeexNS in step.
-                this.noiseReduceCheckBox.IsChecked = bNC;
                 if (this._APOSpeex != null)
                 {
+                    bool bNC = this._APOSpeex.SpeexNS;
+                    // A one-time copy. Since BindingSpeexNC binds nothing, this copy and
+                    // noiseReduceCheckBox_Click are what keep the checkbox and SpeexNS in step.
+                    this.noiseReduceCheckBox.IsChecked = bNC;
                     this.BindingSpeexNC();
                     this.BindingNSPanelEnable();
                     this.BindingSpeexAEC();

@@ -41,8 +41,8 @@ namespace RalvoNia.HP
 
             try
             {
-                // LogEnd sits in the finally block, so the timing log is closed even if getting
-                // the device object throws.
+                // LogEnd and the cursor restore sit in the finally block, so both happen even if
+                // getting the device object throws.
                 TimeLogger.LogStart("Start Log ListeningPage Time:");
 
                 IDTAPOSonicFocus sfFun = ObjectProvider.Instance.ZALNORIADeviceEnumerator.CommonParts.SFFun;
@@ -76,9 +76,8 @@ namespace RalvoNia.HP
             finally
             {
                 TimeLogger.LogEnd();
+                Application.Current.MainWindow.Cursor = currentCursor;
             }
-
-            Application.Current.MainWindow.Cursor = currentCursor;
         }
 
         private void BindingSFEnable(IDTAPOSonicFocus sfFun)

@@ -22,7 +22,7 @@ namespace RalvoNia.HP
         private ZALNORIAPortMap _ZALNORIAPortMap;
         private IStorageCtrl _RawStorageCtrl;
         /// <summary>
-        /// Starts at 0, so the first build draws schema 0; it changes only when SelectedConfig
+        /// Read from SelectedConfig before the first build; it changes only when SelectedConfig
         /// reports a different value.
         /// </summary>
         private int _SchemaIndex;
@@ -48,6 +48,7 @@ namespace RalvoNia.HP
             try
             {
                 _ZALNORIAPortMap = ObjectProvider.Instance.ZALNORIADeviceEnumerator.portMap;
+                _SchemaIndex = _ZALNORIAPortMap.SelectedConfig;
 
                 // Order matters: the combo pair must be known before tooltips are chosen, the
                 // panel grids must exist before jacks are placed in them, and menus are built from
@@ -326,6 +327,8 @@ namespace RalvoNia.HP
                         // The hover handler, the menu builder and the sense handler all read the
                         // jack back from Tag.
                         portBtn.Tag = jackInfo;
+                        // One subscription per port, however often the jacks are rebuilt.
+                        jackInfo.portObj.JackSenseChanged -= new EventHandler(JackSenceHandler);
                         jackInfo.portObj.JackSenseChanged += new EventHandler(JackSenceHandler);
                         portBtn.MouseEnter += new System.Windows.Input.MouseEventHandler(portBtn_MouseEnter);
 
@@ -350,6 +353,7 @@ namespace RalvoNia.HP
                 // CreateJackPanels are reused for the new schema.
                 grid.Children.Clear();
             }
+            JackButtonArray.Clear();
 
             CreateJacks();
             InitContextMenuForJacks();
