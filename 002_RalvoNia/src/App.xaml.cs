@@ -171,6 +171,7 @@ namespace RalvoNia
                     sb.AppendLine(ex.Message);
                     MessageBox.Show(sb.ToString());
                     Application.Current.Shutdown(0);
+                    return;
                 }
 
                 // Closing the main window ends the application. Message boxes shown earlier during
@@ -181,7 +182,10 @@ namespace RalvoNia
                 // back to the embedded resource nodes when it is missing or has no resource nodes.
                 LoadGUIConfiguration();
 
-                LoadStartupSetting();
+                // Shutdown only queues the exit, so a failed start returns before the main window
+                // is made.
+                if (!LoadStartupSetting())
+                    return;
                 uiSetting = new UISetting();
                 
                 var xdp = (XmlDataProvider)ObjectProvider.Instance.StringProvider;
@@ -398,10 +402,11 @@ namespace RalvoNia
         
         /// <summary>
         /// Reads the .startup file from the OEM folder next to the install, named after this
-        /// assembly. Startup stops at the first step that fails: loading the startup assembly,
-        /// creating the GUI entry, building the default configuration or initialising resources.
+        /// assembly. Startup stops at the first step that fails, and false is returned: reading
+        /// it, loading the startup assembly, creating the GUI entry, building the default
+        /// configuration or initialising resources.
         /// </summary>
-        private void LoadStartupSetting()
+        private bool LoadStartupSetting()
         {
             // Get the startup assembly
             System.Reflection.Assembly launchAssembly = System.Reflection.Assembly.GetExecutingAssembly();
@@ -416,16 +421,19 @@ namespace RalvoNia
                 {
                     MessageBox.Show("Cannot find .startup file!.");
                     Application.Current.Shutdown(0);
-                    return;
+                    return false;
                 }
 
-                // A parse error here is swallowed and leaves startupSetting null. The next block
-                // then fails on StartupSetting.StartupAssembly, and that failure is reported as
-                // the startup assembly failing to load.
                 startupSetting = StartupSetting.FromFile(startupPath);
             }
             catch (Exception ex)
             {
+                StringBuilder sb = new StringBuilder();
+                sb.Append("Fail to read .startup file!");
+                sb.AppendLine(ex.Message);
+                MessageBox.Show(sb.ToString());
+                Application.Current.Shutdown(0);
+                return false;
             }
 
             try
@@ -441,7 +449,7 @@ namespace RalvoNia
                 sb.AppendLine(ex.Message);
                 MessageBox.Show(sb.ToString());
                 Application.Current.Shutdown(0);
-                return;
+                return false;
             }
 
             // Get the IDTGUIEntry implement from the startup assembly
@@ -459,7 +467,7 @@ namespace RalvoNia
                 sb.AppendLine(ex.Message);
                 MessageBox.Show(sb.ToString());
                 Application.Current.Shutdown(0);
-                return;
+                return false;
             }
             // Load the default navigation nodes from the startup assembly
             try
@@ -473,7 +481,7 @@ namespace RalvoNia
                 sb.AppendLine(ex.Message);
                 MessageBox.Show(sb.ToString());
                 Application.Current.Shutdown(0);
-                return;
+                return false;
             }
 
             try
@@ -492,7 +500,7 @@ namespace RalvoNia
                 sb.AppendLine(ex.Message);
                 MessageBox.Show(sb.ToString());
                 Application.Current.Shutdown(0);
-                return;
+                return false;
             }
 
             // Splash errors are ignored on purpose because the splash screen is not needed to
@@ -513,6 +521,7 @@ namespace RalvoNia
             {
                 // Fail to end splash, will not do anything
             }
+            return true;
         }
 
         private void LoadGUIConfiguration()
@@ -525,6 +534,7 @@ namespace RalvoNia
                 try
                 {
                     mapPath = mapPathKey.GetValue("NETGUI_MapPath") as string;
+                    mapPathKey.Close();
                 }
                 catch (Exception ex)
                 {
