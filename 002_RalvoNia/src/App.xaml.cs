@@ -141,7 +141,7 @@ namespace RalvoNia
                         // Making the window topmost and then clearing that state again raises it
                         // above other windows without leaving it pinned on top.
                         Win32API.SetWindowPos(anotherInstance.MainWindowHandle, new IntPtr(HWND_TOPMOST), 0, 0, 0, 0, TOPMOST_FLAGS);
-                        Win32API.SetActiveWindow(anotherInstance.MainWindowHandle);
+                        Win32API.SetForegroundWindow(anotherInstance.MainWindowHandle);
                         Win32API.SetWindowPos(anotherInstance.MainWindowHandle, new IntPtr(HWND_NOTOPMOST), 0, 0, 0, 0, NOTOPMOST_FLAGS);
                         // WM_APP_NOTIFY is a private message in the WM_APP range. The receiving
                         // window must handle it itself, for example by reading the command file

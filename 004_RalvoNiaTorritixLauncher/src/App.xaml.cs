@@ -83,7 +83,7 @@ namespace RalvoNia.Torritix.Launcher
                             Trace.WriteLine("CYROREX: Application_Startup send message to the process already exists. hwndHandle" + hwndHandle.ToString());
 
                             Win32API.PostMessage(hwndHandle, RalvoNia.Torritix.Launcher.MainWindow.WM_APP + 2, new IntPtr(curDevHandle), new IntPtr(curPortId));
-                            Win32API.SetActiveWindow(hwndHandle);
+                            Win32API.SetForegroundWindow(hwndHandle);
 
                             Win32API.SetWindowPos(hwndHandle, new IntPtr(-2), 0, 0, 0, 0, 3);
                         }
@@ -102,7 +102,10 @@ namespace RalvoNia.Torritix.Launcher
                 try
                 {
                     if (key != null)
+                    {
                         langID = key.GetValue("Config_Lang");
+                        key.Close();
+                    }
                 }
                 catch (Exception)
                 { }

@@ -612,6 +612,8 @@ namespace RalvoNia.Torritix.Launcher
                     {
                         autoHideTimer.Stop();
                         autoHideTimer.Interval = 10000;
+                        // Subscribed once only, however many messages arrive.
+                        autoHideTimer.Elapsed -= new ElapsedEventHandler(OnAutoHidetTimer_Elapsed);
                         autoHideTimer.Elapsed += new ElapsedEventHandler(OnAutoHidetTimer_Elapsed);
                         autoHideTimer.Enabled = true;
                         autoHideTimer.Start();
