@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
+using NAudio.Wave;
 using TorneMex;
 using Xunit;
 
@@ -73,6 +74,10 @@ namespace RalvoNia.Tests
             Assert.Equal(4, presets.AddPreset(UserPreset("Late Night")));
             Assert.Equal(5, presets.AddPreset(UserPreset("Party")));
             Assert.Equal(4, presets.AddPreset(UserPreset("late night")));
+            // Over 40 characters, and fullwidth letters whose UTF-16 holds a 0xFF byte.
+            string longName = "\uFF2E\uFF49\uFF47\uFF48\uFF54 in the concert hall, windows wide open";
+            Assert.Equal(6, presets.AddPreset(UserPreset(longName)));
+            presets.SetCurrentIndex(5);
             Assert.True(presets.SaveAll());
 
             IDTAPOMaxxAudio again = new ZALNORIADeviceEnumerator().CommonParts.WavesFun;
@@ -80,11 +85,22 @@ namespace RalvoNia.Tests
             WavesCustomPreset party = again.WavesCustomPresetObj.FindPreset("PARTY", out index);
             Assert.Equal(5, index);
             Assert.Equal(90, party.ocParameters[1].uParameterValue);
+            Assert.Equal(longName, again.WavesCustomPresetObj.GetPreset(6).strPresetName);
             Assert.Equal(5, again.WavesCustomPresetObj.GetCurrentIndex());
             Assert.False(again.WavesCustomPresetObj.DeletePreset(1));
-            Assert.True(again.WavesCustomPresetObj.DeletePreset(5));
-            Assert.Equal(5, again.WavesCustomPresetObj.GetCount());
+            // The selection follows its preset when one before it goes, and moves to the last
+            // preset when it was the last.
+            Assert.True(again.WavesCustomPresetObj.DeletePreset(4));
             Assert.Equal(4, again.WavesCustomPresetObj.GetCurrentIndex());
+            Assert.True(again.WavesCustomPresetObj.DeletePreset(5));
+            Assert.True(again.WavesCustomPresetObj.DeletePreset(4));
+            Assert.Equal(4, again.WavesCustomPresetObj.GetCount());
+            Assert.Equal(3, again.WavesCustomPresetObj.GetCurrentIndex());
+
+            // Another preset type has no factory presets, so its first preset is the user's.
+            again.WavesCustomPresetObj.LoadAll(WaveFormat.MarshalToPtr(new WaveFormat(48000, 16, 2)), 1);
+            Assert.Equal(0, again.WavesCustomPresetObj.AddPreset(UserPreset("Hall")));
+            Assert.True(again.WavesCustomPresetObj.DeletePreset(0));
         }
 
         [Fact]

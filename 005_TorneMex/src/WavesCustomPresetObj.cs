@@ -179,6 +179,7 @@ namespace TorneMex
         public bool LoadAll(IntPtr wfx, int nPresetType)
         {
             this.Clear();
+            this._factoryPresetCount = 0;
             this._presetType = nPresetType;
             // Output and sound mode must be read first: the factory load and registry value names
             // both depend on the output mode.
@@ -207,6 +208,7 @@ namespace TorneMex
                     this._currentIndex = this._soundMode;
                 }
             }
+            key2.Close();
             name = string.Format("Presets{0}", this._presetType);
             this.LoadPresetsFromRegistry(name, false);
             // Re-reads the stored selection for the current output mode, replacing any index set
@@ -297,6 +299,7 @@ namespace TorneMex
             RegistryKey key = Registry.CurrentUser;
             RegistryKey key2 = key.OpenSubKey(_RegKey, true);
             object obj2 = key2.GetValue(strEntry);
+            key2.Close();
             if (obj2 != null)
             {
                 int nSrcIndex = 0;
@@ -318,19 +321,19 @@ namespace TorneMex
                         nSrcIndex++;
                         int num3 = BitConverter.ToInt32(objA, nSrcIndex);
                         nSrcIndex += 4;
-                        byte[] buffer = new byte[80];
+                        byte[] buffer = new byte[objA.Length];
                         for (int i = 0; i < num3; i++)
                         {
                             WavesCustomPreset preset = new WavesCustomPreset {
                                 ocParameters = new ObservableCollection<WavesCustomParameter>()
                             };
-                            // The name is limited to 80 bytes; the 0xFF byte ends it because
-                            // UTF-16 text for ordinary characters does not contain that byte at
-                            // the point it is scanned.
-                            for (ndx = 0; ndx < 80; ndx++)
+                            // The name runs to the 0xFF byte that ends it. Only the first byte of
+                            // each UTF-16 character is tested, so a 0xFF second byte, as in the
+                            // fullwidth forms, stays part of the name.
+                            for (ndx = 0; nSrcIndex + ndx < objA.Length; ndx++)
                             {
                                 buffer[ndx] = objA[nSrcIndex + ndx];
-                                if (buffer[ndx] == Convert.ToByte(0xff))
+                                if ((ndx % 2 == 0) && (buffer[ndx] == Convert.ToByte(0xff)))
                                 {
                                     preset.strPresetName = Encoding.Unicode.GetString(buffer, 0, ndx);
                                     nSrcIndex = (ndx + nSrcIndex) + 1;
@@ -366,6 +369,7 @@ namespace TorneMex
             RegistryKey key2 = key.OpenSubKey(_RegKey, true);
             // A missing value reads as -1, meaning no stored choice.
             object obj2 = key2.GetValue(name, -1);
+            key2.Close();
             this._currentIndex = Convert.ToInt32(obj2);
             // An empty list forces index 0; otherwise a negative stored value falls back to the
             // driver's sound mode.
@@ -394,6 +398,7 @@ namespace TorneMex
             // Overwrites the preset value first so that, with no user presets, the old list is
             // replaced by 4 zero bytes and nothing reloads.
             key2.SetValue(name, value, RegistryValueKind.Binary);
+            key2.Close();
             if (this._wcpCollection.Count > this._factoryPresetCount)
             {
                 int num = this._wcpCollection.Count - this._factoryPresetCount;
@@ -485,6 +490,7 @@ namespace TorneMex
                 RegistryKey key4 = key3.OpenSubKey(_RegKey, true);
                 string str3 = string.Format("Presets{0}", this._presetType);
                 key4.SetValue(str3, dst, RegistryValueKind.Binary);
+                key4.Close();
                 flag = true;
             }
             return flag;
@@ -512,6 +518,7 @@ namespace TorneMex
                     key2 = key.CreateSubKey(_RegKey);
                 }
                 key2.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
+                key2.Close();
             }
         }
 
@@ -529,6 +536,7 @@ namespace TorneMex
                 key2 = key.CreateSubKey(_RegKey);
             }
             key2.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
+            key2.Close();
         }
 
         public int AddPreset(WavesCustomPreset newPreset)
@@ -554,6 +562,11 @@ namespace TorneMex
             if ((nIndex >= this._factoryPresetCount) && (preset.strPresetName != ""))
             {
                 this._wcpCollection.RemoveAt(nIndex);
+                // A selection after the removed preset moves down with it, and that is stored.
+                if (nIndex < this._currentIndex)
+                {
+                    this.SetCurrentIndex(this._currentIndex - 1);
+                }
                 // Keeps the selection within range after removal, moving it to the last preset and
                 // storing that.
                 if (this._currentIndex >= this._wcpCollection.Count)

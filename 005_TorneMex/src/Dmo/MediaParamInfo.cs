@@ -15,6 +15,7 @@ namespace TorneMex.Dmo
     /// Field order and types set the native layout, so keep them in sync with the unmanaged
     /// structure.
     /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
     internal struct MediaParamInfo
     {
         private MediaParamType mpType;
@@ -23,8 +24,8 @@ namespace TorneMex.Dmo
         private float mpdMaxValue;
         private float mpdNeutralValue;
         /// <summary>
-        /// The text is embedded inline as a fixed 32-character buffer, so longer strings are cut
-        /// off when marshalled.
+        /// The text is embedded inline as a fixed buffer of 32 wide characters, so longer strings
+        /// are cut off when marshalled.
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
         private string szUnitText;
