@@ -32,7 +32,7 @@ namespace RalvoNia.Tests
         [Fact]
         public void EveryPictureTheListsNameIsThere()
         {
-            string images = Path.Combine(Path.GetDirectoryName(typeof(SkinTests).Assembly.Location), "..", "..", "001_RalvoNiaHP");
+            string images = Path.Combine(Path.GetDirectoryName(typeof(SkinTests).Assembly.Location), "..", "..", "RalvoNia.HP");
             foreach (bool allInOne in new[] { false, true })
             {
                 SpeexImageList.Instance.bAllInOneMode = allInOne;
