@@ -48,17 +48,17 @@ namespace TorneMex
             // value is the preset's own index rather than a driver default.
             this.s_anMainPreset = new int[11];
             this._MaxxAudio = maxxAudio;
-            this.s_anMainPreset[0] = -2;
-            this.s_anMainPreset[1] = 20;
-            this.s_anMainPreset[2] = 0x1a;
-            this.s_anMainPreset[3] = 6;
-            this.s_anMainPreset[4] = 4;
-            this.s_anMainPreset[5] = 9;
-            this.s_anMainPreset[6] = 7;
-            this.s_anMainPreset[7] = 13;
-            this.s_anMainPreset[8] = 10;
-            this.s_anMainPreset[9] = 150;
-            this.s_anMainPreset[10] = 0x99;
+            this.s_anMainPreset[0] = MAAP_SOUND_MODE;
+            this.s_anMainPreset[1] = MAAP_IVOLUME_ACTIVE;
+            this.s_anMainPreset[2] = MAAP_IVOLUME_LEVELER_SELECT;
+            this.s_anMainPreset[3] = MAAP_MAXX_BASS_ACTIVE;
+            this.s_anMainPreset[4] = MAAP_MAXX_BASS_EFFECT;
+            this.s_anMainPreset[5] = MAAP_MAXX_HF_ACTIVE;
+            this.s_anMainPreset[6] = MAAP_MAXX_HF_EFFECT;
+            this.s_anMainPreset[7] = MAAP_MAXX_3D_ACTIVE;
+            this.s_anMainPreset[8] = MAAP_MAXX_3D_EFFECT;
+            this.s_anMainPreset[9] = MAAP_CENTER_ACTIVE;
+            this.s_anMainPreset[10] = MAAP_LEVELER_ACTIVE;
         }
 
         public void Clear()
@@ -138,22 +138,22 @@ namespace TorneMex
 
         public WavesCustomPreset FindPreset(string strName, out int pnIndexFound)
         {
-            int num = 0;
+            int index = 0;
             WavesCustomPreset preset = new WavesCustomPreset {
                 bLabelsCount = 0,
                 strPresetName = "",
                 uParameterCount = 0,
                 ocParameters = new ObservableCollection<WavesCustomParameter>()
             };
-            foreach (WavesCustomPreset preset2 in this._wcpCollection)
+            foreach (WavesCustomPreset candidate in this._wcpCollection)
             {
                 // Case-insensitive match, so "Rock" and "rock" count as the same preset.
-                if (string.Compare(preset2.strPresetName, strName, true) == 0)
+                if (string.Compare(candidate.strPresetName, strName, true) == 0)
                 {
-                    pnIndexFound = num;
-                    return preset2;
+                    pnIndexFound = index;
+                    return candidate;
                 }
-                num++;
+                index++;
             }
             // Not found gives index -1 and a blank preset whose name is empty.
             pnIndexFound = -1;
@@ -190,25 +190,23 @@ namespace TorneMex
             }
             // Only main presets keep a separate choice per output mode; other types share the slot
             // 0 entry.
-            int num = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
-            string name = string.Format("CurrentPreset{0},{1}", num, this._presetType);
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey key2 = key.OpenSubKey(_RegKey, true);
-            if (key2 == null)
+            int outputSlot = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
+            string name = string.Format("CurrentPreset{0},{1}", outputSlot, this._presetType);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
+            if (key == null)
             {
-                key2 = key.CreateSubKey(_RegKey);
+                key = Registry.CurrentUser.CreateSubKey(_RegKey);
                 // With no stored choice, the driver's active sound mode is the starting selection.
                 this._currentIndex = this._soundMode;
             }
             else
             {
-                object obj2 = key2.GetValue(name, -1);
-                if (Convert.ToInt32(obj2) == -1)
+                if (Convert.ToInt32(key.GetValue(name, -1)) == -1)
                 {
                     this._currentIndex = this._soundMode;
                 }
             }
-            key2.Close();
+            key.Close();
             name = string.Format("Presets{0}", this._presetType);
             this.LoadPresetsFromRegistry(name, false);
             // Re-reads the stored selection for the current output mode, replacing any index set
@@ -226,16 +224,16 @@ namespace TorneMex
             // factory presets comes from the driver.
             while (this._MaxxAudio.PresetGetName(wfx, buffer, 200, this._outputMode, nSoundIndex, 0))
             {
-                int num2;
+                int ndx;
                 WavesCustomPreset preset;
                 preset.ocParameters = new ObservableCollection<WavesCustomParameter>();
                 preset.strPresetName = "";
                 // The name runs up to the first NUL byte, one byte per character; with no NUL in
                 // the 200 bytes the name stays empty.
-                for (num2 = 0; num2 < 200; num2++)
+                for (ndx = 0; ndx < 200; ndx++)
                 {
-                    chArray[num2] = Convert.ToChar(buffer[num2]);
-                    if (chArray[num2] == '\0')
+                    chArray[ndx] = Convert.ToChar(buffer[ndx]);
+                    if (chArray[ndx] == '\0')
                     {
                         string str = new string(chArray);
                         int index = str.IndexOf('\0');
@@ -262,25 +260,25 @@ namespace TorneMex
                     preset.strPresetName = "IDS_NETGUI_WAVES_GAME";
                 }
                 WavesCustomParameter parameter;
-                for (num2 = 0; num2 < 11; num2++)
+                for (ndx = 0; ndx < 11; ndx++)
                 {
-                    if (num2 == 0)
+                    if (ndx == 0)
                     {
-                        parameter.uParameterIndex = this.s_anMainPreset[num2];
+                        parameter.uParameterIndex = this.s_anMainPreset[ndx];
                         parameter.uParameterValue = nSoundIndex;
                     }
                     else
                     {
                         double nPPValue = 0.0;
-                        uint param = Convert.ToUInt32(this.s_anMainPreset[num2]);
+                        uint param = Convert.ToUInt32(this.s_anMainPreset[ndx]);
                         this._MaxxAudio.PresetGetDefaultParameter(wfx, param, out nPPValue, this._outputMode, nSoundIndex);
-                        parameter.uParameterIndex = this.s_anMainPreset[num2];
+                        parameter.uParameterIndex = this.s_anMainPreset[ndx];
                         parameter.uParameterValue = Convert.ToInt32(nPPValue);
                     }
                     preset.ocParameters.Add(parameter);
                 }
-                // After the loop num2 is 11, the number of parameters added.
-                preset.uParameterCount = num2;
+                // After the loop ndx is 11, the number of parameters added.
+                preset.uParameterCount = ndx;
                 preset.bLabelsCount = 0;
                 this._wcpCollection.Add(preset);
                 nSoundIndex++;
@@ -296,33 +294,32 @@ namespace TorneMex
         /// </summary>
         public void LoadPresetsFromRegistry(string strEntry, bool bLoadAsFactory)
         {
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey key2 = key.OpenSubKey(_RegKey, true);
-            object obj2 = key2.GetValue(strEntry);
-            key2.Close();
-            if (obj2 != null)
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
+            object stored = key.GetValue(strEntry);
+            key.Close();
+            if (stored != null)
             {
                 int nSrcIndex = 0;
                 int ndx = 0;
-                byte[] objA = (byte[]) obj2;
+                byte[] data = (byte[]) stored;
                 // Values shorter than 4 bytes or without the "FCPR" tag, such as the 4 zero bytes
                 // SaveAll writes when there are no user presets, load nothing.
-                if (objA.Length >= 4)
+                if (data.Length >= 4)
                 {
-                    char[] chArray = new char[4];
+                    char[] tag = new char[4];
                     for (ndx = 0; ndx < 4; ndx++)
                     {
-                        chArray[ndx] = Convert.ToChar(objA[ndx]);
+                        tag[ndx] = Convert.ToChar(data[ndx]);
                     }
-                    if (((chArray[0] == 'F') && (chArray[1] == 'C')) && ((chArray[2] == 'P') && (chArray[3] == 'R')))
+                    if (((tag[0] == 'F') && (tag[1] == 'C')) && ((tag[2] == 'P') && (tag[3] == 'R')))
                     {
                         nSrcIndex += 4;
                         // Skips the version byte without checking it.
                         nSrcIndex++;
-                        int num3 = BitConverter.ToInt32(objA, nSrcIndex);
+                        int presetCount = BitConverter.ToInt32(data, nSrcIndex);
                         nSrcIndex += 4;
-                        byte[] buffer = new byte[objA.Length];
-                        for (int i = 0; i < num3; i++)
+                        byte[] buffer = new byte[data.Length];
+                        for (int i = 0; i < presetCount; i++)
                         {
                             WavesCustomPreset preset = new WavesCustomPreset {
                                 ocParameters = new ObservableCollection<WavesCustomParameter>()
@@ -330,26 +327,26 @@ namespace TorneMex
                             // The name runs to the 0xFF byte that ends it. Only the first byte of
                             // each UTF-16 character is tested, so a 0xFF second byte, as in the
                             // fullwidth forms, stays part of the name.
-                            for (ndx = 0; nSrcIndex + ndx < objA.Length; ndx++)
+                            for (ndx = 0; nSrcIndex + ndx < data.Length; ndx++)
                             {
-                                buffer[ndx] = objA[nSrcIndex + ndx];
-                                if ((ndx % 2 == 0) && (buffer[ndx] == Convert.ToByte(0xff)))
+                                buffer[ndx] = data[nSrcIndex + ndx];
+                                if ((ndx % 2 == 0) && (buffer[ndx] == 0xff))
                                 {
                                     preset.strPresetName = Encoding.Unicode.GetString(buffer, 0, ndx);
                                     nSrcIndex = (ndx + nSrcIndex) + 1;
                                     break;
                                 }
                             }
-                            preset.bLabelsCount = objA[nSrcIndex];
+                            preset.bLabelsCount = data[nSrcIndex];
                             nSrcIndex++;
-                            preset.uParameterCount = BitConverter.ToInt32(objA, nSrcIndex);
+                            preset.uParameterCount = BitConverter.ToInt32(data, nSrcIndex);
                             nSrcIndex += 4;
                             for (ndx = 0; ndx < preset.uParameterCount; ndx++)
                             {
                                 WavesCustomParameter parameter = new WavesCustomParameter();
-                                parameter.uParameterIndex = BitConverter.ToInt32(objA, nSrcIndex);
+                                parameter.uParameterIndex = BitConverter.ToInt32(data, nSrcIndex);
                                 nSrcIndex += 4;
-                                parameter.uParameterValue = BitConverter.ToInt32(objA, nSrcIndex);
+                                parameter.uParameterValue = BitConverter.ToInt32(data, nSrcIndex);
                                 nSrcIndex += 4;
                                 preset.ocParameters.Add(parameter);
                             }
@@ -363,14 +360,13 @@ namespace TorneMex
         public void OutputModeUpdated(int nOutputMode)
         {
             this._outputMode = nOutputMode;
-            int num = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
-            string name = string.Format("CurrentPreset{0},{1}", num, this._presetType);
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey key2 = key.OpenSubKey(_RegKey, true);
+            int outputSlot = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
+            string name = string.Format("CurrentPreset{0},{1}", outputSlot, this._presetType);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
             // A missing value reads as -1, meaning no stored choice.
-            object obj2 = key2.GetValue(name, -1);
-            key2.Close();
-            this._currentIndex = Convert.ToInt32(obj2);
+            object stored = key.GetValue(name, -1);
+            key.Close();
+            this._currentIndex = Convert.ToInt32(stored);
             // An empty list forces index 0; otherwise a negative stored value falls back to the
             // driver's sound mode.
             if (this._wcpCollection.Count > 0)
@@ -389,111 +385,103 @@ namespace TorneMex
         public bool SaveAll()
         {
             byte[] value = new byte[4];
-            bool flag = false;
+            bool saved = false;
             // Stores the current selection for the current output mode before writing the presets.
             this.SetCurrentIndex(this._currentIndex);
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey key2 = key.OpenSubKey(_RegKey, true);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
             string name = string.Format("Presets{0}", this._presetType);
             // Overwrites the preset value first so that, with no user presets, the old list is
             // replaced by 4 zero bytes and nothing reloads.
-            key2.SetValue(name, value, RegistryValueKind.Binary);
-            key2.Close();
+            key.SetValue(name, value, RegistryValueKind.Binary);
+            key.Close();
             if (this._wcpCollection.Count > this._factoryPresetCount)
             {
-                int num = this._wcpCollection.Count - this._factoryPresetCount;
-                int num2 = 0;
+                int userCount = this._wcpCollection.Count - this._factoryPresetCount;
+                int size = 0;
                 int index = 0;
                 int startIndex = 0;
                 // Size pass: for each user preset, UTF-16 name bytes, 1 for the 0xFF end marker,
                 // the label-count and parameter-count fields, and the parameter structs.
-                for (index = 0; index < num; index++)
+                for (index = 0; index < userCount; index++)
                 {
                     WavesCustomPreset preset = this._wcpCollection[this._factoryPresetCount + index];
-                    string s = preset.strPresetName;
-                    byte[] bytes = Encoding.Unicode.GetBytes(s);
-                    num2 += bytes.Length;
-                    num2++;
-                    num2 += Marshal.SizeOf(preset.bLabelsCount);
-                    num2 += Marshal.SizeOf(preset.uParameterCount);
-                    int count = preset.ocParameters.Count;
+                    size += Encoding.Unicode.GetBytes(preset.strPresetName).Length;
+                    size++;
+                    size += Marshal.SizeOf(preset.bLabelsCount);
+                    size += Marshal.SizeOf(preset.uParameterCount);
                     // Reads ocParameters[0], so each user preset is expected to hold at least one
                     // parameter.
-                    num2 += count * Marshal.SizeOf(preset.ocParameters[0]);
+                    size += preset.ocParameters.Count * Marshal.SizeOf(preset.ocParameters[0]);
                 }
                 // Adds room for the header: 4 tag bytes, 1 version byte and the int32 count.
-                num2 += 10;
+                size += 10;
                 // Rounds up to a multiple of 4 and always adds space: 37 becomes 40, 40 becomes
                 // 44.
-                num2 = (num2 + 4) / 4;
-                num2 *= 4;
-                byte[] dst = new byte[num2];
-                char[] chArray = new char[] { 'F', 'C', 'P', 'R' };
+                size = (size + 4) / 4;
+                size *= 4;
+                byte[] data = new byte[size];
+                char[] tag = new char[] { 'F', 'C', 'P', 'R' };
                 for (index = 0; index < 4; index++)
                 {
-                    dst[index] = Convert.ToByte(chArray[index]);
+                    data[index] = Convert.ToByte(tag[index]);
                 }
                 startIndex += 4;
                 // Format version byte; the loader skips it.
-                dst[startIndex] = 1;
+                data[startIndex] = 1;
                 startIndex++;
-                value = BitConverter.GetBytes(num);
+                value = BitConverter.GetBytes(userCount);
                 for (index = 0; index < 4; index++)
                 {
-                    dst[startIndex + index] = value[index];
+                    data[startIndex + index] = value[index];
                 }
                 startIndex += 4;
                 index = 0;
-                while (index < num)
+                while (index < userCount)
                 {
-                    WavesCustomPreset preset2 = this._wcpCollection[this._factoryPresetCount + index];
-                    string strPresetName = preset2.strPresetName;
-                    byte[] sourceArray = Encoding.Unicode.GetBytes(strPresetName);
-                    int num6 = 0;
-                    for (num6 = 0; num6 < sourceArray.Length; num6++)
+                    WavesCustomPreset preset = this._wcpCollection[this._factoryPresetCount + index];
+                    byte[] nameBytes = Encoding.Unicode.GetBytes(preset.strPresetName);
+                    int ndx;
+                    for (ndx = 0; ndx < nameBytes.Length; ndx++)
                     {
-                        dst[startIndex + num6] = sourceArray[num6];
+                        data[startIndex + ndx] = nameBytes[ndx];
                     }
-                    startIndex += sourceArray.Length;
+                    startIndex += nameBytes.Length;
                     // 0xFF marks the end of the name, as LoadPresetsFromRegistry expects.
-                    dst[startIndex] = Convert.ToByte(0xff);
+                    data[startIndex] = 0xff;
                     startIndex++;
-                    dst[startIndex] = preset2.bLabelsCount;
+                    data[startIndex] = preset.bLabelsCount;
                     startIndex++;
-                    value = BitConverter.GetBytes(preset2.uParameterCount);
-                    for (num6 = 0; num6 < 4; num6++)
+                    value = BitConverter.GetBytes(preset.uParameterCount);
+                    for (ndx = 0; ndx < 4; ndx++)
                     {
-                        dst[startIndex + num6] = value[num6];
+                        data[startIndex + ndx] = value[ndx];
                     }
                     startIndex += 4;
-                    int num7 = preset2.ocParameters.Count;
-                    for (num6 = 0; num6 < num7; num6++)
+                    for (ndx = 0; ndx < preset.ocParameters.Count; ndx++)
                     {
-                        WavesCustomParameter parameter = preset2.ocParameters[num6];
+                        WavesCustomParameter parameter = preset.ocParameters[ndx];
                         value = BitConverter.GetBytes(parameter.uParameterIndex);
-                        int num9;
-                        for (num9 = 0; num9 < 4; num9++)
+                        int byteIndex;
+                        for (byteIndex = 0; byteIndex < 4; byteIndex++)
                         {
-                            dst[startIndex + num9] = value[num9];
+                            data[startIndex + byteIndex] = value[byteIndex];
                         }
                         startIndex += 4;
                         value = BitConverter.GetBytes(parameter.uParameterValue);
-                        for (num9 = 0; num9 < 4; num9++)
+                        for (byteIndex = 0; byteIndex < 4; byteIndex++)
                         {
-                            dst[startIndex + num9] = value[num9];
+                            data[startIndex + byteIndex] = value[byteIndex];
                         }
                         startIndex += 4;
                     }
                     index++;
                 }
-                RegistryKey key3 = Registry.CurrentUser;
-                RegistryKey key4 = key3.OpenSubKey(_RegKey, true);
-                string str3 = string.Format("Presets{0}", this._presetType);
-                key4.SetValue(str3, dst, RegistryValueKind.Binary);
-                key4.Close();
-                flag = true;
+                key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
+                key.SetValue(name, data, RegistryValueKind.Binary);
+                key.Close();
+                saved = true;
             }
-            return flag;
+            return saved;
         }
 
         public void SetCurrentOutputMode(int nOutputMode)
@@ -506,19 +494,18 @@ namespace TorneMex
             this._currentIndex = nIndex;
             // Writes the same index for every output mode from 0 to OUTPUTMODE_LARGE_EXT_SPK; for
             // non-main types each write goes to the same slot 0 value.
-            uint num2 = Convert.ToUInt32(eWavesOutputMode.OUTPUTMODE_LARGE_EXT_SPK) + 1;
-            for (int i = 0; i < num2; i++)
+            uint outputModeCount = Convert.ToUInt32(eWavesOutputMode.OUTPUTMODE_LARGE_EXT_SPK) + 1;
+            for (int i = 0; i < outputModeCount; i++)
             {
-                int num4 = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? i : 0;
-                string name = string.Format("CurrentPreset{0},{1}", num4, this._presetType);
-                RegistryKey key = Registry.CurrentUser;
-                RegistryKey key2 = key.OpenSubKey(_RegKey, true);
-                if (key2 == null)
+                int outputSlot = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? i : 0;
+                string name = string.Format("CurrentPreset{0},{1}", outputSlot, this._presetType);
+                RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
+                if (key == null)
                 {
-                    key2 = key.CreateSubKey(_RegKey);
+                    key = Registry.CurrentUser.CreateSubKey(_RegKey);
                 }
-                key2.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
-                key2.Close();
+                key.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
+                key.Close();
             }
         }
 
@@ -527,32 +514,31 @@ namespace TorneMex
             this._currentIndex = nIndex;
             // Main presets record the selection under the current output mode, so set that mode
             // before calling.
-            int num = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
-            string name = string.Format("CurrentPreset{0},{1}", num, this._presetType);
-            RegistryKey key = Registry.CurrentUser;
-            RegistryKey key2 = key.OpenSubKey(_RegKey, true);
-            if (key2 == null)
+            int outputSlot = (Convert.ToInt32(eWavesPresetType.PRESET_TYPE_MAIN) == this._presetType) ? this._outputMode : 0;
+            string name = string.Format("CurrentPreset{0},{1}", outputSlot, this._presetType);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(_RegKey, true);
+            if (key == null)
             {
-                key2 = key.CreateSubKey(_RegKey);
+                key = Registry.CurrentUser.CreateSubKey(_RegKey);
             }
-            key2.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
-            key2.Close();
+            key.SetValue(name, this._currentIndex, RegistryValueKind.DWord);
+            key.Close();
         }
 
         public int AddPreset(WavesCustomPreset newPreset)
         {
-            int num;
+            int index;
             // An empty returned name means no preset of that name exists; with a duplicate name
             // nothing is added and the existing index is returned.
-            if (this.FindPreset(newPreset.strPresetName, out num).strPresetName == "")
+            if (this.FindPreset(newPreset.strPresetName, out index).strPresetName == "")
             {
                 this._wcpCollection.Add(newPreset);
                 // The new preset becomes the current one but is not stored in the registry until
                 // SaveAll or SetCurrentIndex.
-                num = this._wcpCollection.IndexOf(newPreset);
-                this._currentIndex = num;
+                index = this._wcpCollection.IndexOf(newPreset);
+                this._currentIndex = index;
             }
-            return num;
+            return index;
         }
 
         public bool DeletePreset(int nIndex)
