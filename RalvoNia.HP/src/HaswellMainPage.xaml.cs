@@ -55,24 +55,24 @@ namespace RalvoNia.HP
             {
                 System.Windows.Data.Binding binding = new System.Windows.Data.Binding();
                 binding.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator;
-                binding.Path = new PropertyPath("MasterRendVolLevel", new object[] { });
+                binding.Path = new PropertyPath("MasterRendVolLevel");
                 binding.Converter = ObjectProvider.VolumeConverter;
                 this.Slider_VolumeMain.SetBinding(Slider.ValueProperty, binding);
 
                 System.Windows.Data.Binding binding2 = new System.Windows.Data.Binding();
                 binding2.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator;
-                binding2.Path = new PropertyPath("MasterCapVolLevel", new object[] { });
+                binding2.Path = new PropertyPath("MasterCapVolLevel");
                 binding2.Converter = ObjectProvider.VolumeConverter;
                 this.Slider_VolumeRec.SetBinding(Slider.ValueProperty, binding2);
 
                 System.Windows.Data.Binding binding3 = new System.Windows.Data.Binding();
                 binding3.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator;
-                binding3.Path = new PropertyPath("MasterRenderMute", new object[] { });
+                binding3.Path = new PropertyPath("MasterRenderMute");
                 this.Btn_RenderMute.SetBinding(ToggleButton.IsCheckedProperty, binding3);
 
                 System.Windows.Data.Binding binding4 = new System.Windows.Data.Binding();
                 binding4.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator;
-                binding4.Path = new PropertyPath("MasterCapMute", new object[] { });
+                binding4.Path = new PropertyPath("MasterCapMute");
                 this.Btn_CaptureMute.SetBinding(ToggleButton.IsCheckedProperty, binding4);
             }
             catch (System.Exception e)
@@ -91,7 +91,7 @@ namespace RalvoNia.HP
 
             System.Windows.Data.Binding binding = new System.Windows.Data.Binding();
             binding.Source = _APOHwPreset;
-            binding.Path = new PropertyPath("BeatsOn", new object[] { });
+            binding.Path = new PropertyPath("BeatsOn");
             this.CheckBox_beatsOnOff.SetBinding(ToggleButton.IsCheckedProperty, binding);
         }
 

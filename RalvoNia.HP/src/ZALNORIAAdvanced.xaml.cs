@@ -65,7 +65,7 @@ namespace RalvoNia.HP
                 {
                     System.Windows.Data.Binding binding = new System.Windows.Data.Binding();
                     binding.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator.AdvSettings;
-                    binding.Path = new PropertyPath("PopupEventDialog", new object[] { });
+                    binding.Path = new PropertyPath("PopupEventDialog");
                     this.Chk_DevNotify.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, binding); 
                 }
             }
@@ -80,7 +80,7 @@ namespace RalvoNia.HP
             {
                 System.Windows.Data.Binding binding = new System.Windows.Data.Binding();
                 binding.Source = ObjectProvider.Instance.ZALNORIADeviceEnumerator.AdvSettings;
-                binding.Path = new PropertyPath("SwapCenterLfe", new object[] { });
+                binding.Path = new PropertyPath("SwapCenterLfe");
                 this.Chk_SwapCtrLFE.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, binding);
             }
 

@@ -321,7 +321,7 @@ namespace RalvoNia
                     }
                     // The raw number is cast even when it hits the default case. For example, a
                     // value of 20 gives the default title, yet enumAppIcon holds 20.
-                    enumAppIcon = (EnumAppIcons)(int)uIconValue;
+                    enumAppIcon = (EnumAppIcons)uIconValue;
                 }
 
                 try

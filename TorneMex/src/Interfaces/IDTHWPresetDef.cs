@@ -22,10 +22,7 @@ namespace TorneMex.Interfaces
         public UInt16 Type;
         [MarshalAs(UnmanagedType.U2)]
         public UInt16 HwPresetItem;
-        /// <summary>
-        /// Attributes need a literal, so 20 must match ZALNORIA_HWPRESET_NAME_LEN by hand.
-        /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = IDTHWPresetDef.ZALNORIA_HWPRESET_NAME_LEN)]
         public byte[] HwPresetname;
     };
 
@@ -42,10 +39,10 @@ namespace TorneMex.Interfaces
         [MarshalAs(UnmanagedType.U2)]
         public UInt16 HWPresetCount;
         /// <summary>
-        /// This must match ZALNORIA_HWPRESET_COUNT_MAX. The array must hold exactly 10 entries to
-        /// marshal, whatever HWPresetCount says.
+        /// The array must hold exactly ZALNORIA_HWPRESET_COUNT_MAX entries to marshal, whatever
+        /// HWPresetCount says.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = IDTHWPresetDef.ZALNORIA_HWPRESET_COUNT_MAX)]
         public IDTHWPRESETDESC[] HWPresetDescription;
     };
 
