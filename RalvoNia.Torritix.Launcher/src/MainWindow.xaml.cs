@@ -330,7 +330,7 @@ namespace RalvoNia.Torritix.Launcher
             {
                 autoHideTimer = new System.Timers.Timer();
                 autoHideTimer.Interval = 15000;
-                autoHideTimer.Elapsed += new ElapsedEventHandler(OnAutoHidetTimer_Elapsed);
+                autoHideTimer.Elapsed += new ElapsedEventHandler(OnAutoHideTimer_Elapsed);
                 autoHideTimer.Enabled = true;
             }
 
@@ -339,7 +339,7 @@ namespace RalvoNia.Torritix.Launcher
 
         private delegate void AutoHideDelegate();
 
-        private void OnAutoHidetTimer_Elapsed(object sender, ElapsedEventArgs e)
+        private void OnAutoHideTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal,
                                    new AutoHideDelegate(SafeAutoHide));
@@ -613,8 +613,8 @@ namespace RalvoNia.Torritix.Launcher
                         autoHideTimer.Stop();
                         autoHideTimer.Interval = 10000;
                         // Subscribed once only, however many messages arrive.
-                        autoHideTimer.Elapsed -= new ElapsedEventHandler(OnAutoHidetTimer_Elapsed);
-                        autoHideTimer.Elapsed += new ElapsedEventHandler(OnAutoHidetTimer_Elapsed);
+                        autoHideTimer.Elapsed -= new ElapsedEventHandler(OnAutoHideTimer_Elapsed);
+                        autoHideTimer.Elapsed += new ElapsedEventHandler(OnAutoHideTimer_Elapsed);
                         autoHideTimer.Enabled = true;
                         autoHideTimer.Start();
                     }
