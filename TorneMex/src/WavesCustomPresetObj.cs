@@ -311,7 +311,7 @@ namespace TorneMex
                     {
                         tag[ndx] = Convert.ToChar(data[ndx]);
                     }
-                    if (((tag[0] == 'F') && (tag[1] == 'C')) && ((tag[2] == 'P') && (tag[3] == 'R')))
+                    if (tag[0] == 'F' && tag[1] == 'C' && tag[2] == 'P' && tag[3] == 'R')
                     {
                         nSrcIndex += 4;
                         // Skips the version byte without checking it.
